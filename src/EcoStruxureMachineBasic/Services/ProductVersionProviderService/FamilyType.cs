@@ -1,0 +1,10 @@
+namespace JaldeMex.Automation.SoMachineBasic.Services.ProductVersionProviderService
+{
+    public enum FamilyType
+    {
+        Unknown,
+        M221,
+        Xintu
+    }
+
+}
