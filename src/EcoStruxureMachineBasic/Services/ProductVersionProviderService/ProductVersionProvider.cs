@@ -36,10 +36,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProductVersionProviderServ
         {
             List<FamilyType> deployedFamilies = new List<FamilyType>();
             string versionDecoded = GetVersionDecoded(_productVersionPath);
-            string familyName;
             foreach (FamilyType familyType in GetAllFamiliesKnown())
             {
-                familyName = FamilyTypeToFamilyNameConverter(familyType);
+                string familyName = FamilyTypeToFamilyNameConverter(familyType);
                 if (ValidateHash(versionDecoded, GetSha1HashData(familyName)))
                 {
                     deployedFamilies.Add(familyType);
