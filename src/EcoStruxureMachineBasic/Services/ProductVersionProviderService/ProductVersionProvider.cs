@@ -79,7 +79,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Services.ProductVersionProviderServ
         private static string GetSha1HashData(string data)
         {
             SHA1 sha1 = new SHA1CryptoServiceProvider();
-            byte[] hash = sha1.ComputeHash(Encoding.Default.GetBytes(data.ToCharArray()));
+            byte[] hash = sha1.ComputeHash(Encoding.Default.GetBytes(data));
             StringBuilder builder = new StringBuilder(hash.Length);
             foreach (byte value in hash)
             {
